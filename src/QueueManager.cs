@@ -11,7 +11,7 @@ namespace OrderStateMachine {
 
         // In addition, we need to create references to our two queues
         private static MessageQueue inboundQueue = CreateOrGetQueue(QueueType.InboundQueue);
-        private static MessageQueue outboudQueue = CreateOrGetQueue(QueueType.OutboundQueue);
+        private static MessageQueue outboundQueue = CreateOrGetQueue(QueueType.OutboundQueue);
 
 
         public static MessageQueue GetInboundQueue() {
@@ -19,7 +19,7 @@ namespace OrderStateMachine {
         }
 
         public static MessageQueue GetOutboundQueue() {
-            return outboudQueue;
+            return outboundQueue;
         }
 
         public enum QueueType { InboundQueue, OutboundQueue };
@@ -48,7 +48,7 @@ namespace OrderStateMachine {
         }
 
         public static void SendMessage(Message aMessage) {
-            outboudQueue.PutMessage(aMessage);
+            outboundQueue.PutMessage(aMessage);
         }
     }
 }
